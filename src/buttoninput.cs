@@ -189,6 +189,12 @@ public class buttoninput : MonoBehaviour
 			this.flag = false;
 			StartCoroutine(doSomeStuff());
 		}
+		else
+		{
+			// A scene that clears the field waits on LevelStartButton and "touch to start". Setting
+			// it lets that button's branch start the countdown, once.
+			this.flag = flag;
+		}
 		// This must run before setLabelText, because it sets isipadMode and setLabelText picks the
 		// fonts from it.
 		setButtonPositionsForiPhone();
