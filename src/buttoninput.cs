@@ -312,7 +312,7 @@ public class buttoninput : MonoBehaviour
 				{
 					continue;
 				}
-				if (NitroButton.HitTest(touch.position) && NitroButton.enabled == flag)
+				if (NitroButton.HitTest(touch.position) && NitroButton.enabled == flag && allowNitro)
 				{
 					print("Nitro Button clicked");
 					ButtonAudio.Play();

@@ -20,6 +20,11 @@ public class HudTests
 		get { return Program.hud; }
 	}
 
+	private static int Clicks()
+	{
+		return ((AudioSource)Hud.gameObject.GetComponent(typeof(AudioSource))).timesPlayed;
+	}
+
 	[Fact]
 	public void RaceStartResetsTheRaceAndCountsDown()
 	{
@@ -39,5 +44,23 @@ public class HudTests
 			Program.Run("wait " + wait);
 			Assert.Equal((texture, gameState, shown), (Hud.onetwothreego.texture.name, Constant_Init.gameState, Hud.onetwothreego.enabled));
 		}
+	}
+
+	[Fact]
+	public void NitroBoostsForTenSecondsAndWaitsForTheRefill()
+	{
+		Program.Run("start", "wait 6", "tap NitroButton");
+		Assert.Equal((60f, 45f, true, "nitroFill0"), (Hud.PlayerCarController.maxSpeed, Hud.PlayerCarController.maxTorque, Hud.nitroAnim1.enableEmission, Hud.NitroButton.texture.name));
+		Program.Run("wait 3", "tap NitroButton");
+		Assert.Equal(1, Clicks());
+		Program.Run("wait 6.8");
+		Assert.Equal(60f, Hud.PlayerCarController.maxSpeed);
+		Program.Run("wait 0.1");
+		Assert.Equal((40f, 30f, false), (Hud.PlayerCarController.maxSpeed, Hud.PlayerCarController.maxTorque, Hud.nitroAnim1.enableEmission));
+		// Four refill frames of 6 s from the first tap.
+		Program.Run("wait 13.9");
+		Assert.Equal("nitroFill3", Hud.NitroButton.texture.name);
+		Program.Run("wait 0.1", "tap NitroButton");
+		Assert.Equal((60f, 2, "nitroFill0"), (Hud.PlayerCarController.maxSpeed, Clicks(), Hud.NitroButton.texture.name));
 	}
 }
