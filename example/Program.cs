@@ -95,7 +95,6 @@ PLACE_TEXT 240 250";
 					Input.touches = new Touch[] { new Touch { phase = TouchPhase.Began, position = new Vector2(inset.x + inset.width / 2f, inset.y + inset.height / 2f) } };
 				}
 				Frame(0.1f);
-				Input.touches = new Touch[0];
 				return;
 			case "race":
 				Constant_Init.lapCount = int.Parse(word[1]);
@@ -117,7 +116,8 @@ PLACE_TEXT 240 250";
 		Frame(0.1f);
 	}
 
-	// One frame in Unity's order. FixedUpdate runs on scaled time, so not while time is frozen.
+	// One frame in Unity's order. FixedUpdate runs on scaled time, so not while time is frozen. A touch
+	// lasts one frame.
 	private static void Frame(float seconds)
 	{
 		if (hud != null && Time.timeScale > 0f)
@@ -129,6 +129,7 @@ PLACE_TEXT 240 250";
 		{
 			hud.LateUpdate();
 		}
+		Input.touches = new Touch[0];
 		EndFrame();
 	}
 
