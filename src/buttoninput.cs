@@ -187,7 +187,7 @@ public class buttoninput : MonoBehaviour
 			paused_title.enabled = false;
 			PAUSEDTITLE_TEXT.enabled = false;
 			this.flag = false;
-			StartCoroutine(doSomeStuff());
+			StartCoroutine(runCountdown());
 		}
 		else
 		{
@@ -433,7 +433,7 @@ public class buttoninput : MonoBehaviour
 						paused_title.enabled = false;
 						PAUSEDTITLE_TEXT.enabled = false;
 						this.flag = false;
-						StartCoroutine(doSomeStuff());
+						StartCoroutine(runCountdown());
 					}
 				}
 			}
@@ -553,7 +553,7 @@ public class buttoninput : MonoBehaviour
 	/// and 1 s between them. Racing (gameState 0) begins 5 s after the start, and GO stays on
 	/// screen for 1 s more.
 	/// </summary>
-	public virtual IEnumerator doSomeStuff()
+	public virtual IEnumerator runCountdown()
 	{
 		LevelStartButton.enabled = false;
 		TOUCHTOSTART_TEXT.enabled = false;
