@@ -252,14 +252,12 @@ public class buttoninput : MonoBehaviour
 
 	public virtual void setButtonPositionsForiPhone()
 	{
-		int num = Screen.width;
-		int num2 = Screen.height;
 		// The layout is authored for a 480x320 screen. Both ratios are relative to that, e.g.
 		// 960x640 gives 2.0 and 2.0.
-		float num3 = (float)num / 480f;
-		float num4 = (float)num2 / 320f;
+		float widthRatio = Screen.width / 480f;
+		float heightRatio = Screen.height / 320f;
 		// A width ratio of 2 or more, e.g. 960 / 480, switches to the iPad fonts.
-		if (!(num3 < 2f))
+		if (widthRatio >= 2f)
 		{
 			isipadMode = true;
 		}
@@ -267,33 +265,33 @@ public class buttoninput : MonoBehaviour
 		// Full-screen or stretched elements, such as the overlay, countdown and car colours, use
 		// the height ratio. The insets are multiplied in place, so a second call would scale them
 		// again.
-		ExitToMainMenu.pixelInset = new Rect(ExitToMainMenu.pixelInset.x * num3, ExitToMainMenu.pixelInset.y * num4, ExitToMainMenu.pixelInset.width * num3, ExitToMainMenu.pixelInset.height * num3);
-		Restart.pixelInset = new Rect(Restart.pixelInset.x * num3, Restart.pixelInset.y * num4, Restart.pixelInset.width * num3, Restart.pixelInset.height * num3);
-		Retry.pixelInset = new Rect(Retry.pixelInset.x * num3, Retry.pixelInset.y * num4, Retry.pixelInset.width * num3, Retry.pixelInset.height * num3);
-		Resume.pixelInset = new Rect(Resume.pixelInset.x * num3, Resume.pixelInset.y * num4, Resume.pixelInset.width * num3, Resume.pixelInset.height * num3);
-		NextLevel.pixelInset = new Rect(NextLevel.pixelInset.x * num3, NextLevel.pixelInset.y * num4, NextLevel.pixelInset.width * num3, NextLevel.pixelInset.height * num3);
-		TransparentScreen.pixelInset = new Rect(TransparentScreen.pixelInset.x * num3, TransparentScreen.pixelInset.y * num4, TransparentScreen.pixelInset.width * num3, TransparentScreen.pixelInset.height * num4);
-		paused_title.pixelInset = new Rect(paused_title.pixelInset.x * num3, paused_title.pixelInset.y * num4, paused_title.pixelInset.width * num3, paused_title.pixelInset.height * num4);
-		PauseButton.pixelInset = new Rect(PauseButton.pixelInset.x * num3, PauseButton.pixelInset.y * num4, PauseButton.pixelInset.width * num3, PauseButton.pixelInset.height * num3);
-		NitroButton.pixelInset = new Rect(NitroButton.pixelInset.x * num3, NitroButton.pixelInset.y * num4, NitroButton.pixelInset.width * num3, NitroButton.pixelInset.height * num3);
-		LevelStartButton.pixelInset = new Rect(LevelStartButton.pixelInset.x * num3, LevelStartButton.pixelInset.y * num4, LevelStartButton.pixelInset.width * num3, LevelStartButton.pixelInset.height * num4);
-		onetwothreego.pixelInset = new Rect(onetwothreego.pixelInset.x * num3, onetwothreego.pixelInset.y * num4, onetwothreego.pixelInset.width * num3, onetwothreego.pixelInset.height * num4);
-		CarColor0.pixelInset = new Rect(CarColor0.pixelInset.x * num3, CarColor0.pixelInset.y * num4, CarColor0.pixelInset.width * num3, CarColor0.pixelInset.height * num4);
-		CarColor1.pixelInset = new Rect(CarColor1.pixelInset.x * num3, CarColor1.pixelInset.y * num4, CarColor1.pixelInset.width * num3, CarColor1.pixelInset.height * num4);
-		CarColor2.pixelInset = new Rect(CarColor2.pixelInset.x * num3, CarColor2.pixelInset.y * num4, CarColor2.pixelInset.width * num3, CarColor2.pixelInset.height * num4);
-		CarColor3.pixelInset = new Rect(CarColor3.pixelInset.x * num3, CarColor3.pixelInset.y * num4, CarColor3.pixelInset.width * num3, CarColor3.pixelInset.height * num4);
-		CarColor4.pixelInset = new Rect(CarColor4.pixelInset.x * num3, CarColor4.pixelInset.y * num4, CarColor4.pixelInset.width * num3, CarColor4.pixelInset.height * num4);
-		PositionTrackBar.pixelInset = new Rect(PositionTrackBar.pixelInset.x * num3, PositionTrackBar.pixelInset.y * num4, PositionTrackBar.pixelInset.width * num3, PositionTrackBar.pixelInset.height * num4);
-		laplabel.pixelOffset = new Vector2(laplabel.pixelOffset.x * num3, laplabel.pixelOffset.y * num4);
-		MAINMENU_TEXT.pixelOffset = new Vector2(MAINMENU_TEXT.pixelOffset.x * num3, MAINMENU_TEXT.pixelOffset.y * num4);
-		NEXTLEVEL_TEXT.pixelOffset = new Vector2(NEXTLEVEL_TEXT.pixelOffset.x * num3, NEXTLEVEL_TEXT.pixelOffset.y * num4);
-		PAUSEDTITLE_TEXT.pixelOffset = new Vector2(PAUSEDTITLE_TEXT.pixelOffset.x * num3, PAUSEDTITLE_TEXT.pixelOffset.y * num4);
-		RESTART_TEXT.pixelOffset = new Vector2(RESTART_TEXT.pixelOffset.x * num3, RESTART_TEXT.pixelOffset.y * num4);
-		RESUME_TEXT.pixelOffset = new Vector2(RESUME_TEXT.pixelOffset.x * num3, RESUME_TEXT.pixelOffset.y * num4);
-		RETRY_TEXT.pixelOffset = new Vector2(RETRY_TEXT.pixelOffset.x * num3, RETRY_TEXT.pixelOffset.y * num4);
-		TOUCHTOSTART_TEXT.pixelOffset = new Vector2(TOUCHTOSTART_TEXT.pixelOffset.x * num3, TOUCHTOSTART_TEXT.pixelOffset.y * num4);
-		WINNER_TEXT.pixelOffset = new Vector2(WINNER_TEXT.pixelOffset.x * num3, WINNER_TEXT.pixelOffset.y * num4);
-		PLACE_TEXT.pixelOffset = new Vector2(PLACE_TEXT.pixelOffset.x * num3, PLACE_TEXT.pixelOffset.y * num4);
+		ExitToMainMenu.pixelInset = new Rect(ExitToMainMenu.pixelInset.x * widthRatio, ExitToMainMenu.pixelInset.y * heightRatio, ExitToMainMenu.pixelInset.width * widthRatio, ExitToMainMenu.pixelInset.height * widthRatio);
+		Restart.pixelInset = new Rect(Restart.pixelInset.x * widthRatio, Restart.pixelInset.y * heightRatio, Restart.pixelInset.width * widthRatio, Restart.pixelInset.height * widthRatio);
+		Retry.pixelInset = new Rect(Retry.pixelInset.x * widthRatio, Retry.pixelInset.y * heightRatio, Retry.pixelInset.width * widthRatio, Retry.pixelInset.height * widthRatio);
+		Resume.pixelInset = new Rect(Resume.pixelInset.x * widthRatio, Resume.pixelInset.y * heightRatio, Resume.pixelInset.width * widthRatio, Resume.pixelInset.height * widthRatio);
+		NextLevel.pixelInset = new Rect(NextLevel.pixelInset.x * widthRatio, NextLevel.pixelInset.y * heightRatio, NextLevel.pixelInset.width * widthRatio, NextLevel.pixelInset.height * widthRatio);
+		TransparentScreen.pixelInset = new Rect(TransparentScreen.pixelInset.x * widthRatio, TransparentScreen.pixelInset.y * heightRatio, TransparentScreen.pixelInset.width * widthRatio, TransparentScreen.pixelInset.height * heightRatio);
+		paused_title.pixelInset = new Rect(paused_title.pixelInset.x * widthRatio, paused_title.pixelInset.y * heightRatio, paused_title.pixelInset.width * widthRatio, paused_title.pixelInset.height * heightRatio);
+		PauseButton.pixelInset = new Rect(PauseButton.pixelInset.x * widthRatio, PauseButton.pixelInset.y * heightRatio, PauseButton.pixelInset.width * widthRatio, PauseButton.pixelInset.height * widthRatio);
+		NitroButton.pixelInset = new Rect(NitroButton.pixelInset.x * widthRatio, NitroButton.pixelInset.y * heightRatio, NitroButton.pixelInset.width * widthRatio, NitroButton.pixelInset.height * widthRatio);
+		LevelStartButton.pixelInset = new Rect(LevelStartButton.pixelInset.x * widthRatio, LevelStartButton.pixelInset.y * heightRatio, LevelStartButton.pixelInset.width * widthRatio, LevelStartButton.pixelInset.height * heightRatio);
+		onetwothreego.pixelInset = new Rect(onetwothreego.pixelInset.x * widthRatio, onetwothreego.pixelInset.y * heightRatio, onetwothreego.pixelInset.width * widthRatio, onetwothreego.pixelInset.height * heightRatio);
+		CarColor0.pixelInset = new Rect(CarColor0.pixelInset.x * widthRatio, CarColor0.pixelInset.y * heightRatio, CarColor0.pixelInset.width * widthRatio, CarColor0.pixelInset.height * heightRatio);
+		CarColor1.pixelInset = new Rect(CarColor1.pixelInset.x * widthRatio, CarColor1.pixelInset.y * heightRatio, CarColor1.pixelInset.width * widthRatio, CarColor1.pixelInset.height * heightRatio);
+		CarColor2.pixelInset = new Rect(CarColor2.pixelInset.x * widthRatio, CarColor2.pixelInset.y * heightRatio, CarColor2.pixelInset.width * widthRatio, CarColor2.pixelInset.height * heightRatio);
+		CarColor3.pixelInset = new Rect(CarColor3.pixelInset.x * widthRatio, CarColor3.pixelInset.y * heightRatio, CarColor3.pixelInset.width * widthRatio, CarColor3.pixelInset.height * heightRatio);
+		CarColor4.pixelInset = new Rect(CarColor4.pixelInset.x * widthRatio, CarColor4.pixelInset.y * heightRatio, CarColor4.pixelInset.width * widthRatio, CarColor4.pixelInset.height * heightRatio);
+		PositionTrackBar.pixelInset = new Rect(PositionTrackBar.pixelInset.x * widthRatio, PositionTrackBar.pixelInset.y * heightRatio, PositionTrackBar.pixelInset.width * widthRatio, PositionTrackBar.pixelInset.height * heightRatio);
+		laplabel.pixelOffset = new Vector2(laplabel.pixelOffset.x * widthRatio, laplabel.pixelOffset.y * heightRatio);
+		MAINMENU_TEXT.pixelOffset = new Vector2(MAINMENU_TEXT.pixelOffset.x * widthRatio, MAINMENU_TEXT.pixelOffset.y * heightRatio);
+		NEXTLEVEL_TEXT.pixelOffset = new Vector2(NEXTLEVEL_TEXT.pixelOffset.x * widthRatio, NEXTLEVEL_TEXT.pixelOffset.y * heightRatio);
+		PAUSEDTITLE_TEXT.pixelOffset = new Vector2(PAUSEDTITLE_TEXT.pixelOffset.x * widthRatio, PAUSEDTITLE_TEXT.pixelOffset.y * heightRatio);
+		RESTART_TEXT.pixelOffset = new Vector2(RESTART_TEXT.pixelOffset.x * widthRatio, RESTART_TEXT.pixelOffset.y * heightRatio);
+		RESUME_TEXT.pixelOffset = new Vector2(RESUME_TEXT.pixelOffset.x * widthRatio, RESUME_TEXT.pixelOffset.y * heightRatio);
+		RETRY_TEXT.pixelOffset = new Vector2(RETRY_TEXT.pixelOffset.x * widthRatio, RETRY_TEXT.pixelOffset.y * heightRatio);
+		TOUCHTOSTART_TEXT.pixelOffset = new Vector2(TOUCHTOSTART_TEXT.pixelOffset.x * widthRatio, TOUCHTOSTART_TEXT.pixelOffset.y * heightRatio);
+		WINNER_TEXT.pixelOffset = new Vector2(WINNER_TEXT.pixelOffset.x * widthRatio, WINNER_TEXT.pixelOffset.y * heightRatio);
+		PLACE_TEXT.pixelOffset = new Vector2(PLACE_TEXT.pixelOffset.x * widthRatio, PLACE_TEXT.pixelOffset.y * heightRatio);
 	}
 
 	public virtual void LateUpdate()
