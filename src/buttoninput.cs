@@ -118,14 +118,14 @@ public class buttoninput : MonoBehaviour
 		// The local is always true. Comparing it with the field means "the countdown has not been
 		// started yet".
 		bool flag = true;
-		int num = PlayerPrefs.GetInt("SelectedLang", -1);
-		if (num == -1)
+		int savedLang = PlayerPrefs.GetInt("SelectedLang", -1);
+		if (savedLang == -1)
 		{
 			Constant_Strings.setSystemLanguage();
 		}
 		else
 		{
-			Constant_Init.selectedLang = num;
+			Constant_Init.selectedLang = savedLang;
 		}
 		Constant_Strings.setLanguageStrings(Constant_Init.selectedLang);
 		Restart.enabled = false;
@@ -297,8 +297,7 @@ public class buttoninput : MonoBehaviour
 	public virtual void LateUpdate()
 	{
 		bool flag = true;
-		int num = Input.touchCount;
-		if (num > 0)
+		if (Input.touchCount > 0)
 		{
 			// Only touches in the Began phase count, so a held finger fires a button once. The
 			// else-if chain lets one touch trigger at most one button. Each test also checks
