@@ -50,7 +50,7 @@ public class buttoninput : MonoBehaviour
 	public GUITexture CarColor3;
 	public GUITexture CarColor4;
 	public GUITexture PositionTrackBar;
-	private bool notExecuted;
+	private bool endScreenNotShown;
 	public ParticleSystem nitroAnim1;
 	public ParticleSystem nitroAnim2;
 	public bool allowNitro;
@@ -81,7 +81,7 @@ public class buttoninput : MonoBehaviour
 
 	public buttoninput()
 	{
-		notExecuted = true;
+		endScreenNotShown = true;
 		allowNitro = true;
 		playerNitroMaxSpeed = 60f;
 		playerNitroMaxTorgue = 45f;
@@ -435,9 +435,9 @@ public class buttoninput : MonoBehaviour
 				}
 			}
 		}
-		// notExecuted ensures the end screen is built only once, even though gameState stays at 1
+		// endScreenNotShown ensures the end screen is built only once, even though gameState stays at 1
 		// or 2 on every later frame.
-		if (Constant_Init.gameState == 1 && notExecuted)
+		if (Constant_Init.gameState == 1 && endScreenNotShown)
 		{
 			laplabel.enabled = false;
 			InstantiateAd.AdFlag = flag;
@@ -467,7 +467,7 @@ public class buttoninput : MonoBehaviour
 			WINNER_TEXT.text = Constant_Strings.WINNER;
 			WINNER_TEXT.enabled = flag;
 			PLACE_TEXT.enabled = flag;
-			notExecuted = false;
+			endScreenNotShown = false;
 			Restart.enabled = flag;
 			NextLevel.enabled = flag;
 			ExitToMainMenu.enabled = flag;
@@ -479,7 +479,7 @@ public class buttoninput : MonoBehaviour
 			RESTART_TEXT.enabled = flag;
 			InstantiateAd.AdFlag = flag;
 		}
-		else if (Constant_Init.gameState == 2 && notExecuted)
+		else if (Constant_Init.gameState == 2 && endScreenNotShown)
 		{
 			laplabel.enabled = false;
 			InstantiateAd.AdFlag = flag;
@@ -498,7 +498,7 @@ public class buttoninput : MonoBehaviour
 			PLACE_TEXT.text = Constant_Strings.TRY_NEXT_TIME;
 			WINNER_TEXT.enabled = flag;
 			PLACE_TEXT.enabled = flag;
-			notExecuted = false;
+			endScreenNotShown = false;
 			Retry.enabled = flag;
 			ExitToMainMenu.enabled = flag;
 			MAINMENU_TEXT.enabled = flag;
